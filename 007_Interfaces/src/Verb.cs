@@ -1,0 +1,10 @@
+using System;
+
+namespace Interfaces
+{
+    public class Verb
+    {
+        public string Name { get; set; }
+        public System.Action Action { get; set; }        
+    }
+}
