@@ -7,8 +7,7 @@ namespace Welsarex.ExtendedControls
     using System.Windows.Controls;
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
-    using Welsarex.ExtendedControls.Interfaces;
-    using Welsarex.ISatelite;
+    using Interfaces;
     using Microsoft.Lync.Model;
 
     /// <summary>

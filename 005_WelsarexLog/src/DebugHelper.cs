@@ -88,7 +88,7 @@ namespace Welsarex.Log
         public static void AddInformation(ISatelite sender, DateTime now, DIRECTION direction, string message, string xmlData = null, bool isXml = false)
         {
             InfoObject infoObject = null;
-            if (direction == DIRECTION.IN)
+            if (direction == DIRECTION.In)
             {
                 infoObject = new InfoObject(sender, now, InfoObject.MessageType.Info, InfoObject.Direction.Incomming, message, xmlData ?? string.Empty, isXml);
             }
@@ -137,7 +137,7 @@ namespace Welsarex.Log
         private static void Proxy_OnInformation(ISatelite sender, DIRECTION direction, string message)
         {
             InfoObject infoObject = null;
-            if (direction == DIRECTION.IN)
+            if (direction == DIRECTION.In)
             {
                 // The text is treated as a possible XML or JSON payload, so it is pretty-printed
                 // when it parses.

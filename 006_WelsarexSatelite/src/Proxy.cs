@@ -1,6 +1,6 @@
 using Welsarex.Language;
 using Welsarex.PopUp;
-using Welsarex.Satelite.Interfaces;
+using Interfaces;
 using IsPhone.PBX;
 using System;
 using System.Collections.Generic;
@@ -57,9 +57,10 @@ namespace Welsarex.Satelite
         private static bool _isEnabledVideo = false;
 
         /// <summary>
-        /// Combines the video state of every plug-in, strongest first: FullVideo if any connection
-        /// is full, else Transmission if any is transmitting, else None. For example, the lists
-        /// [None, Transmission] and [FullVideo] give FullVideo.
+        /// Combines the video state of every plug-in, strongest first: Connected if any connection
+        /// has full video, else DisabledOnOtherSide if only our side transmits on any, else
+        /// HeldOrUnknown. For example, the lists [HeldOrUnknown, DisabledOnOtherSide] and
+        /// [Connected] give Connected.
         /// </summary>
         public static Interfaces.VideoConnection VideoConnection()
         {
@@ -68,15 +69,15 @@ namespace Welsarex.Satelite
             {
                 temp.AddRange(sat.AllVideoConnected());
             }
-            if (temp.Exists(vc => { return vc == Interfaces.VideoConnection.FullVideo; }))
+            if (temp.Exists(vc => { return vc == Interfaces.VideoConnection.Connected; }))
             {
-                return Interfaces.VideoConnection.FullVideo;
+                return Interfaces.VideoConnection.Connected;
             }
-            else if (temp.Exists(vc => { return vc == Interfaces.VideoConnection.Transmission; }))
+            else if (temp.Exists(vc => { return vc == Interfaces.VideoConnection.DisabledOnOtherSide; }))
             {
-                return Interfaces.VideoConnection.Transmission;
+                return Interfaces.VideoConnection.DisabledOnOtherSide;
             }
-            return Interfaces.VideoConnection.None;
+            return Interfaces.VideoConnection.HeldOrUnknown;
         }
 
         /// <summary>
@@ -334,7 +335,7 @@ namespace Welsarex.Satelite
                 Directory.CreateDirectory(dllPath);
             }
             // Counts only the plug-ins that were accepted. begin_OnStateChanged compares the
-            // number of Started events against this count.
+            // number of Initialized events against this count.
             SateliteCount = 0;
 
             foreach (var file in Directory.GetFiles(dllPath, "Welsarex.Satelite*.dll"))
@@ -1612,7 +1613,7 @@ namespace Welsarex.Satelite
         }
 
         /// <summary>
-        /// Counts entries whose CallState is Connected. begin_OnCallCreated stores null values, so
+        /// Counts entries whose CallState is Active. begin_OnCallCreated stores null values, so
         /// this count holds only when those entries have been replaced.
         /// </summary>
         private static int getConnectedCalls()
@@ -1620,7 +1621,7 @@ namespace Welsarex.Satelite
             int counter = 0;
             foreach (var call in _callList.Values)
             {
-                if (call.CallState == Interfaces.CallSession.CallState.Connected)
+                if (call.CallState == Interfaces.CallSession.CallState.Active)
                     counter++;
             }
             return counter;
@@ -1698,7 +1699,7 @@ namespace Welsarex.Satelite
         {
             foreach (var sat in _satAssemblies)
             {
-                if (sat.IsCTI && requirement == Interfaces.PlugIns.Telephony)
+                if (sat.IsCTI && requirement == Interfaces.PlugIns.CTI)
                 {
                     var uc = extract(sat);
                     if (uc != null) return uc;
@@ -1719,7 +1720,7 @@ namespace Welsarex.Satelite
 
         /// <summary>
         /// With more than one plug-in, a CTI plug-in's control is preferred only when the
-        /// configured call-log source is Telephony. Otherwise the selected output's control is
+        /// configured call-log source is CTI. Otherwise the selected output's control is
         /// used.
         /// </summary>
         public static UserControl GetCallLogControl()
@@ -1843,14 +1844,14 @@ namespace Welsarex.Satelite
             caller.BeginInvoke(sender, presenceState, null, null);
         }
 
-        private static void satInstance_OnConference(ISatelite sender, string id, Interfaces.CONF_STATE confState)
+        private static void satInstance_OnConference(ISatelite sender, string id, Interfaces.CallSession.ConferenceState confState)
         {
             if (_selectedOutput != sender) return;
             Interfaces.CallConferenceHandler caller = new Interfaces.CallConferenceHandler(begin_OnConference);
             caller.BeginInvoke(sender, id, confState, null, null);
         }
 
-        private static void satInstance_OnGroup(ISatelite sender, string groupId, Interfaces.CONF_STATE confState)
+        private static void satInstance_OnGroup(ISatelite sender, string groupId, Interfaces.CallSession.ConferenceState confState)
         {
             if (_selectedOutput != sender) return;
             Interfaces.CallGroupHandler caller = new Interfaces.CallGroupHandler(begin_OnGroup);
@@ -1913,26 +1914,26 @@ namespace Welsarex.Satelite
             OnTeammateCall?.Invoke(sender, e);
         }
 
-        private static void satInstance_OnApplicationExit()
+        private static void satInstance_OnApplicationExit(ISatelite sender)
         {
             if (OnApplicationExit != null)
             {
-                OnApplicationExit();
+                OnApplicationExit(sender);
             }
         }
 
         /// <summary>
-        /// With a voicemail source configured, voicemail passes only when the selected output
-        /// matches it: Telephony needs a CTI output, and Agent needs a non-CTI output.
+        /// Unless the voicemail source is BOTH, voicemail passes only when the selected output
+        /// matches it: CTI needs a CTI output, and SIP needs a non-CTI output.
         /// </summary>
         private static void satInstance_OnVoiceMailReceived(object sender, Interfaces.VoicemailEventArgs e)
         {
             var voicemailSource = Interfaces.Properties.VoicemailSource;
 
-            if (voicemailSource != Interfaces.PlugIns.Disabled)
+            if (voicemailSource != Interfaces.PlugIns.BOTH)
             {
-                if (voicemailSource == Interfaces.PlugIns.Telephony && !_selectedOutput.IsCTI) return;
-                if (voicemailSource == Interfaces.PlugIns.Agent && _selectedOutput.IsCTI) return;
+                if (voicemailSource == Interfaces.PlugIns.CTI && !_selectedOutput.IsCTI) return;
+                if (voicemailSource == Interfaces.PlugIns.SIP && _selectedOutput.IsCTI) return;
             }
 
             if (OnVoiceMailReceived != null)
@@ -1969,13 +1970,13 @@ namespace Welsarex.Satelite
         }
 
         /// <summary>
-        /// OnInitialized fires once the number of Started events reaches SateliteCount. Because the
-        /// test is &gt;=, any further Started event fires it again. The increment is not atomic
+        /// OnInitialized fires once the number of Initialized events reaches SateliteCount. Because the
+        /// test is &gt;=, any further Initialized event fires it again. The increment is not atomic
         /// across the thread-pool callbacks.
         /// </summary>
         private static void begin_OnStateChanged(Interfaces.ISatelite sender, Interfaces.GENERAL_STATES state)
         {
-            if (state == Interfaces.GENERAL_STATES.Started)
+            if (state == Interfaces.GENERAL_STATES.Initialized)
             {
                 _initializedCount++;
                 if (_initializedCount >= SateliteCount)
@@ -2051,7 +2052,7 @@ namespace Welsarex.Satelite
             }
         }
 
-        private static void begin_OnConference(Interfaces.ISatelite sender, string id, Interfaces.CONF_STATE confState)
+        private static void begin_OnConference(Interfaces.ISatelite sender, string id, Interfaces.CallSession.ConferenceState confState)
         {
             if (OnCallConference != null)
             {
@@ -2059,7 +2060,7 @@ namespace Welsarex.Satelite
             }
         }
 
-        private static void begin_OnGroup(Interfaces.ISatelite sender, string groupId, Interfaces.CONF_STATE confState)
+        private static void begin_OnGroup(Interfaces.ISatelite sender, string groupId, Interfaces.CallSession.ConferenceState confState)
         {
             if (OnCallGroup != null)
             {

@@ -1,5 +1,5 @@
 using System;
-using IsPhone.Interfaces;
+using Interfaces;
 
 namespace Welsarex.Satelite
 {

@@ -9,7 +9,7 @@ namespace Interfaces
     {
         bool CanEdit { get; set; }
 
-        List<Feature> GetFeatures();
+        List<Welsarex.DataStructures.FeatureConfiguration> GetFeatures();
 
         event System.EventHandler<System.EventArgs> FeaturesChanged;
 

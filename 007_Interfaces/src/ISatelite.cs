@@ -42,8 +42,8 @@ namespace Interfaces
     /// </summary>
     public delegate void CallIncommingHandler(ISatelite sender, string callId, string remoteNumber, string remoteName, CallSession.CallState state, DIRECTION direction, bool isVideo);
     public delegate void CallVideoChange(ISatelite sender,  string requestId, bool isEnabled);
-    public delegate void CallConferenceHandler(ISatelite sender, string id, CONF_STATE confState);
-    public delegate void CallGroupHandler(ISatelite sender, string groupId, CONF_STATE confState);
+    public delegate void CallConferenceHandler(ISatelite sender, string id, CallSession.ConferenceState confState);
+    public delegate void CallGroupHandler(ISatelite sender, string groupId, CallSession.ConferenceState confState);
     public delegate void CallMuteChange(ISatelite sender, string callId, bool isMute);
     public delegate void CallNewFromHistoryHandler(string number);
 
@@ -79,6 +79,14 @@ namespace Interfaces
         In,
         Out,
         NotApplicable,
+    }
+
+    public enum CONN_STATE
+    {
+    }
+
+    public enum AVAILABILITY
+    {
     }
 
     /// <summary>

@@ -15,5 +15,6 @@ namespace Interfaces
         GENERIC_NO_NETWORK,
 
         GENERIC_VOICE_MAIL,
+        Alert,
     }
 }

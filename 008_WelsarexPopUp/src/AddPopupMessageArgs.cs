@@ -2,7 +2,7 @@ using System;
 
 namespace Welsarex.PopUp
 {
-  using Welsarex.PopUp.Interfaces;
+  using Interfaces;
 
   /// <summary>
   /// Event data for raising a pop-up, handed unchanged to listeners of OnPopUpMessageAdd.

@@ -2,7 +2,7 @@ using System;
 
 namespace Welsarex.PopUp
 {
-  using Welsarex.PopUp.Interfaces;
+  using Interfaces;
 
   /// <summary>
   /// Event data for withdrawing a pop-up; the message type is the only key, so every message of

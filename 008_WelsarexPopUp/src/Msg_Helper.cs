@@ -2,7 +2,7 @@ using Welsarex.Language;
 
 namespace Welsarex.PopUp
 {
-  using Welsarex.PopUp.Interfaces;
+  using Interfaces;
   using System;
 
   public static class Msg_Helper

@@ -1,0 +1,8 @@
+using System;
+
+namespace IsPhone.PBX
+{
+    public class FailureArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace IsPhone.Phone
+{
+    public enum Call_FailureReason
+    {
+    }
+}
