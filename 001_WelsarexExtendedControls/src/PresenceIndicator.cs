@@ -179,11 +179,13 @@ namespace Welsarex.ExtendedControls
             }
             catch (Exception exc)
             {
-                // Presence colours are left as they were; only the picture falls back to the
-                // placeholder.
+                // Presence colours are left as they were; the picture falls back to the
+                // placeholder, then a search through the contact manager, when there is one,
+                // tries to load the photo.
                 exc.Log("getContactPicture");
 
                 SetEmptyImage();
+                GetImageFromSearch(cManager);
             }
         }
 
