@@ -42,7 +42,8 @@ namespace Welsarex.Example
 
             var rule = new DialPlanRule { Name = "International", IsActive = true, Match = "0xxxxxxxxx", Remove = "0", Add = "+41" };
             Console.WriteLine("Rule " + rule.Match + " matches " + number + ": " + rule.Matches(number));
-            Console.WriteLine("Apply gives: " + rule.Apply(number));
+            string dialled = rule.Apply(number);
+            Console.WriteLine("Apply gives: " + dialled);
 
             XmlHelper.SettingsFolderPath = Path.Combine(Path.GetTempPath(), "Welsarex.Example");
             var settings = new AccountSettings { SubGroupName = "alice", UserName = "alice", Password = "secret" };
@@ -58,7 +59,7 @@ namespace Welsarex.Example
 
             Msg_Helper.OnPopUpMessageAdd += (sender, e) =>
                 Console.WriteLine("Pop-up " + e.Id + ": " + e.Title + ": " + e.Message + " [" + string.Join(", ", e.Verbs.Select(v => v.Name)) + "]");
-            Msg_Helper.AddMessage(PopupMessageType.Alert, LangManager.GetValue("LABEL_NEW_DEVICE_TITLE", "New Device"), "Dialling " + rule.Apply(number), null, null);
+            Msg_Helper.AddMessage(PopupMessageType.Alert, LangManager.GetValue("LABEL_NEW_DEVICE_TITLE", "New Device"), "Dialling " + dialled, null, null);
         }
     }
 }

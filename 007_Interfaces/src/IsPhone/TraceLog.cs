@@ -9,7 +9,7 @@ namespace IsPhone
     }
 
     /// <summary>
-    /// Writes one line a message to the trace listeners.
+    /// Writes one line per message to the trace listeners.
     /// </summary>
     public static class TraceLog
     {
