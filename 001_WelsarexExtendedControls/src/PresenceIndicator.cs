@@ -195,9 +195,9 @@ namespace Welsarex.ExtendedControls
             {
                 try
                 {
-                    // The callback may run outside the UI thread, so the image is set through
-                    // Utils.Queue. A different sip URI restarts loading through the ContactUri
-                    // setter, as in getContactPicture.
+                    // The callback may run outside the UI thread, so the URI check and the image
+                    // are done through Utils.Queue. A different sip URI restarts loading through
+                    // the ContactUri setter, as in getContactPicture.
                     cManager.BeginSearch(ContactUri, (ar) => 
                     {
                         SearchResults res = cManager.EndSearch(ar);
@@ -205,15 +205,16 @@ namespace Welsarex.ExtendedControls
                         if (res.Contacts.Count > 0)
                         {
                             Contact contact = res.Contacts[0];
-                            if ((contact.Uri != ContactUri) && contact.Uri.ToString().StartsWith("sip"))
-                            {
-                                ContactUri = contact.Uri;
-
-                                return;
-                            }
 
                             Utils.Queue(this, () => 
                             { 
+                                if ((contact.Uri != ContactUri) && contact.Uri.ToString().StartsWith("sip"))
+                                {
+                                    ContactUri = contact.Uri;
+
+                                    return;
+                                }
+
                                 try
                                 {
                                     SetImageFromContact(contact);
@@ -318,6 +319,7 @@ namespace Welsarex.ExtendedControls
                 BitmapImage bi = new BitmapImage();
                 bi.BeginInit();
                 bi.StreamSource = ms;
+                bi.CacheOption = BitmapCacheOption.OnLoad;
                 bi.EndInit();
                 Image = bi;
 

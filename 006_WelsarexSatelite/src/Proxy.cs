@@ -443,15 +443,15 @@ namespace Welsarex.Satelite
             }
 
             // Runs after all files are loaded, so each plug-in receives every other plug-in's
-            // services and the full list. SetProxyServices sits inside the inner loop, so it is
-            // called once per service. If no plug-in returned services, it is never called.
+            // services and the full list. Each plug-in receives its proxy services once, even
+            // if no plug-in returned services.
             foreach (var sat in _satAssemblies)
             {
                 foreach (var service in allServices)
                 {
                     sat.AddServices(service);
-                    sat.SetProxyServices(new ProxyServices(sat, config.ShowVoicemailGui, VoicemailCallIsSupported));
                 }
+                sat.SetProxyServices(new ProxyServices(sat, config.ShowVoicemailGui, VoicemailCallIsSupported));
 
                 sat.SetSkypeServices(_skypeServices);
                 sat.SetConfiguration(_satAssemblies);
@@ -1207,7 +1207,7 @@ namespace Welsarex.Satelite
 
         private delegate void ProfileSetHandler(string profileKey);
 
-        private static bool ProfileSet(string profileKey)
+        public static bool ProfileSet(string profileKey)
         {
             ProfileSetHandler caller = new ProfileSetHandler(begin_ProfileSet);
             caller.BeginInvoke(profileKey, null, null);
