@@ -81,7 +81,20 @@ namespace Welsarex.ExtendedControls
 
         public PresenceIndicator()
         {
+            Loaded += new RoutedEventHandler(PresenceIndicator_Loaded);
             Unloaded += new RoutedEventHandler(PresenceIndicator_Unloaded);
+        }
+
+        private void PresenceIndicator_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Loaded again after Unloaded (for example on a tab switch): the presence handler is
+            // attached again, once, and the colours catch up on changes missed meanwhile.
+            if (_contact != null)
+            {
+                UnhookContact();
+                _contact.ContactInformationChanged += new EventHandler<ContactInformationChangedEventArgs>(contact_ContactInformationChanged);
+                changePresence(_contact);
+            }
         }
 
         private void PresenceIndicator_Unloaded(object sender, RoutedEventArgs e)

@@ -3,6 +3,7 @@ namespace Welsarex {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Threading;
     using System.Reflection;
@@ -70,17 +71,17 @@ namespace Welsarex {
             window.Dispatcher.BeginInvoke(action, DispatcherPriority.Normal);
         }
         public static void AppQueue(Action action) {
-            // This runs synchronously on the dispatcher of the calling thread, so from a worker
-            // thread it does not reach the UI thread.
-            Dispatcher.CurrentDispatcher.Invoke(action, DispatcherPriority.Normal);
+            // This runs synchronously on the application's UI thread, also when called from a
+            // worker thread.
+            Application.Current.Dispatcher.Invoke(action, DispatcherPriority.Normal);
         }
 
         public static void AppWait(Action action) {
-            Dispatcher.CurrentDispatcher.Invoke(action, DispatcherPriority.Normal);
+            Application.Current.Dispatcher.Invoke(action, DispatcherPriority.Normal);
         }
 
         public static void AppWaitWeb(Action action) {
-            Dispatcher.CurrentDispatcher.Invoke(action, DispatcherPriority.Normal);
+            Application.Current.Dispatcher.Invoke(action, DispatcherPriority.Normal);
         }
 
         /// <summary>
@@ -185,14 +186,11 @@ namespace Welsarex {
         }
 
         /// <summary>
-        /// The value itself is copied unconditionally first, so the read-only and firstTime test
-        /// below only repeats that copy; the read-only flag is then either taken from the source or
-        /// cleared.
+        /// The value is copied only when the source marks it read-only or on the first run, so a
+        /// later run keeps the local value of a read-write setting; the read-only flag is then
+        /// either taken from the source or cleared.
         /// </summary>
         public static void CopyPropertyFromProvisioning(this object destination, string propertyName, object source, bool firstTime, bool forceReadWrite) {
-            // copy the initial property to the destination object
-            destination.CopyPropertyFromProvisioningImpl(propertyName, source);
-
             if (source.IsReadOnly(propertyName) || firstTime) {
                 // copy the initial property to the destination object
                 destination.CopyPropertyFromProvisioningImpl(propertyName, source);

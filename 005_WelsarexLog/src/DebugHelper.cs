@@ -58,14 +58,17 @@ namespace Welsarex.Log
         }
 
         /// <summary>
-        /// Reads the list without taking the lock. If a writer changes it during enumeration, or
-        /// the predicate throws, an empty list is returned instead of an exception.
+        /// Reads the list under the lock, so a writer cannot change it during enumeration. If the
+        /// predicate throws, an empty list is returned instead of an exception.
         /// </summary>
         public static List<InfoObject> GetOpenInfos(Func<InfoObject, bool> pred)
         {
             try
             {
-                return _infoObjectList.Where(pred).ToList<InfoObject>();
+                lock (_lockObject)
+                {
+                    return _infoObjectList.Where(pred).ToList<InfoObject>();
+                }
             }
             catch
             {

@@ -61,7 +61,7 @@ namespace Welsarex.Log
             DateTime localDate = now;
             // Ticks is only the display text. SortTime keeps the raw tick count so entries order
             // correctly regardless of the date format.
-            Ticks = localDate.ToShortDateString() + " " + localDate.ToString("hh:mm:ss.fff");
+            Ticks = localDate.ToShortDateString() + " " + localDate.ToString("HH:mm:ss.fff");
             SortTime = localDate.Ticks;
             if (message != null)
                 Label = message.Replace("\n", "").Replace("\r", "");

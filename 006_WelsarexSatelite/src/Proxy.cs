@@ -1224,11 +1224,12 @@ namespace Welsarex.Satelite
         }
 
         /// <summary>
-        /// Throws when no output is selected. PresenceListGet checks for that case, but this method
-        /// does not.
+        /// Gives an empty string when no output is selected, as PresenceListGet gives an empty
+        /// list.
         /// </summary>
         public static string SelectedPresenceState()
         {
+            if (_selectedOutput == null) return string.Empty;
             var sat = getSecondarySatelite(_selectedOutput.SecondaryPlugIn_ID);
             if (sat != null)
             {
@@ -1239,6 +1240,7 @@ namespace Welsarex.Satelite
 
         public static bool PresenceSet(string presenceState)
         {
+            if (_selectedOutput == null) return true;
             var sat = getSecondarySatelite(_selectedOutput.SecondaryPlugIn_ID);
             if (sat != null)
             {
@@ -1729,7 +1731,7 @@ namespace Welsarex.Satelite
             {
                 var temp = GetFirstCTINotNull(sat => sat.GetCallLogControl(), Interfaces.Properties.CallLogSource);
                 if (temp == null)
-                    temp = GetOutput().GetCallLogControl();
+                    temp = GetOutput()?.GetCallLogControl();
                 return temp;
             }
             else if (_satAssemblies.Count == 1)
@@ -1831,8 +1833,8 @@ namespace Welsarex.Satelite
         private static void satInstance_OnProfileChanged(ISatelite sender, BitmapImage image, AVAILABILITY lyncPresence, bool propagateToLync)
         {
             // Profile and state-indicator events are also accepted from the selected output's
-            // secondary plug-in. This throws if no output is selected.
-            if (_selectedOutput != sender && _selectedOutput.SecondaryPlugIn_ID != sender.ID) return;
+            // secondary plug-in. With no output selected they are dropped.
+            if (_selectedOutput != sender && _selectedOutput?.SecondaryPlugIn_ID != sender.ID) return;
             ProfileHandler caller = new ProfileHandler(begin_OnProfileChanged);
             caller.BeginInvoke(sender, image, lyncPresence, propagateToLync, null, null);
         }
@@ -1899,7 +1901,7 @@ namespace Welsarex.Satelite
 
         private static void satInstance_OnStateIndicatorChanged(ISatelite sender, StateIndicator stateIndicator)
         {
-            if (_selectedOutput != sender && _selectedOutput.SecondaryPlugIn_ID != sender.ID) return;
+            if (_selectedOutput != sender && _selectedOutput?.SecondaryPlugIn_ID != sender.ID) return;
             Interfaces.StateIndicatorHandler caller = new Interfaces.StateIndicatorHandler(begin_OnStateIndicatorChanged);
             caller.BeginInvoke(sender, stateIndicator, null, null);
         }
@@ -1924,7 +1926,8 @@ namespace Welsarex.Satelite
 
         /// <summary>
         /// Unless the voicemail source is BOTH, voicemail passes only when the selected output
-        /// matches it: CTI needs a CTI output, and SIP needs a non-CTI output.
+        /// matches it: CTI needs a CTI output, and SIP needs a non-CTI output. With no output
+        /// selected, nothing matches.
         /// </summary>
         private static void satInstance_OnVoiceMailReceived(object sender, Interfaces.VoicemailEventArgs e)
         {
@@ -1932,6 +1935,7 @@ namespace Welsarex.Satelite
 
             if (voicemailSource != Interfaces.PlugIns.BOTH)
             {
+                if (_selectedOutput == null) return;
                 if (voicemailSource == Interfaces.PlugIns.CTI && !_selectedOutput.IsCTI) return;
                 if (voicemailSource == Interfaces.PlugIns.SIP && _selectedOutput.IsCTI) return;
             }
@@ -1970,16 +1974,15 @@ namespace Welsarex.Satelite
         }
 
         /// <summary>
-        /// OnInitialized fires once the number of Initialized events reaches SateliteCount. Because the
-        /// test is &gt;=, any further Initialized event fires it again. The increment is not atomic
-        /// across the thread-pool callbacks.
+        /// OnInitialized fires once, when the number of Initialized events reaches SateliteCount.
+        /// The count is raised atomically, as the events come on thread-pool callbacks, and later
+        /// Initialized events do not fire it again.
         /// </summary>
         private static void begin_OnStateChanged(Interfaces.ISatelite sender, Interfaces.GENERAL_STATES state)
         {
             if (state == Interfaces.GENERAL_STATES.Initialized)
             {
-                _initializedCount++;
-                if (_initializedCount >= SateliteCount)
+                if (Interlocked.Increment(ref _initializedCount) == SateliteCount)
                 {
                     if (OnInitialized != null)
                     {
@@ -1995,9 +1998,12 @@ namespace Welsarex.Satelite
         private static void begin_OnCallCreated(Interfaces.ISatelite sender, string requestId, string callId,
             string remoteNumber, string remoteName, Interfaces.CallSession.CallState state, bool isVideo)
         {
-            if (!_callList.ContainsKey(callId))
+            lock (_callList)
             {
-                _callList.Add(callId, null);
+                if (!_callList.ContainsKey(callId))
+                {
+                    _callList.Add(callId, null);
+                }
             }
 
             if (OnCallCreated != null)

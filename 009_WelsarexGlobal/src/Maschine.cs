@@ -13,10 +13,17 @@ namespace Welsarex.Global
         #region *** Initilization ***
         /// <summary>
         /// Runs once, before Maschine is first used, so the disk is queried only once per process.
+        /// A failed query, as where WMI is denied or missing, leads to the fallback ID.
         /// </summary>
         static Maschine()
         {
-            ID = GetIDOverWindows();
+            try
+            {
+                ID = GetIDOverWindows();
+            }
+            catch
+            {
+            }
             if (string.IsNullOrEmpty(ID))
             {
                 ID = @"NO HARWARE ID";
@@ -45,14 +52,15 @@ namespace Welsarex.Global
         private static String GetVolumeSerial()
         {
             var ret = string.Empty;
-            var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PhysicalMedia");
-            if (searcher != null)
+            using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PhysicalMedia"))
+            using (ManagementObjectCollection disks = searcher.Get())
             {
                 // Only the first disk with a non-null serial counts, so the ID depends on the
                 // order WMI returns the disks.
-                foreach (ManagementObject mo in searcher.Get())
+                foreach (ManagementObject mo in disks)
                 {
                     var serialN = mo["SerialNumber"];
+                    mo.Dispose();
                     if (serialN != null)
                     {
                         // A serial of only whitespace trims to empty, which leads to the fallback

@@ -88,6 +88,12 @@ namespace Welsarex.Tests
 
             settings.CopyPropertyFromProvisioning("Protocol", sip, true, false);
             Assert.Equal(Transport.TLS, settings.Protocol);
+
+            // On a later run a setting that is not read-only keeps the local value.
+            sip.IsReadOnlyAudioCodec1 = false;
+            settings.Codec_1 = "PCMU";
+            settings.CopyPropertyFromProvisioning("Codec_1", sip, false, false);
+            Assert.Equal("PCMU", settings.Codec_1);
         }
 
         [Fact]

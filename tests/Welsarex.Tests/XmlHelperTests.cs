@@ -85,8 +85,9 @@ namespace Welsarex.Tests
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Provisioning.xml");
             new XElement("provisioning", new XElement("sip",
-                new XElement("password", new XAttribute("iscrypted", "true"), "!" + Engine.Encrypt("pw")),
-                new XElement("user", new XAttribute("iscrypted", "false"), "bob"))).Save(path);
+                new XElement("user", new XAttribute("iscrypted", "false"), "bob"),
+                new XComment("a comment between settings does not stop the walk"),
+                new XElement("password", new XAttribute("iscrypted", "true"), "!" + Engine.Encrypt("pw")))).Save(path);
             Utils.WhenProductRegKey(key => key.DeleteValue("LastProvDate", false));
             var helper = new UserSettings();
             try

@@ -242,10 +242,11 @@ namespace Welsarex.Settings
 
                 if (root.HasChildNodes)
                     recurseXmlDocument(root.FirstChild);
-                
-                if (root.NextSibling != null)
-                    recurseXmlDocument(root.NextSibling);
             }
+
+            // Comments and text between the settings are passed over, not taken as the end.
+            if (root.NextSibling != null)
+                recurseXmlDocument(root.NextSibling);
         }
 
         public void Loaded(Boolean isCancel)
