@@ -180,7 +180,6 @@ namespace Welsarex.Satelite
         {
             get
             {
-                var temp = Interfaces.Properties.VoicemailSource;
                 foreach (var sat in _satAssemblies)
                 {
                     if (sat.IsAddressSearchAvailable) return true;
@@ -855,7 +854,7 @@ namespace Welsarex.Satelite
                     if (sat.IsDisabled) continue;
                     // Fetches menu info asynchronously. The plug-in is passed as the async state
                     // so endGetMenuItem can report which plug-in the result came from.
-                    var caller = new GetMenuInfosmHandler(sat.MenuInfos);
+                    var caller = new GetMenuInfosHandler(sat.MenuInfos);
                     caller.BeginInvoke(endGetMenuItem, sat);
                 }
                 catch (Exception ex)
@@ -1354,14 +1353,14 @@ namespace Welsarex.Satelite
 
         public static bool BeginCallTalk(ISatelite sat, string callId)
         {
-            CalTalkHandler caller = new CalTalkHandler(callTalk);
+            CallTalkHandler caller = new CallTalkHandler(callTalk);
             caller.BeginInvoke(sat, callId, null, null);
             return true;
         }
 
         public static void BeginCallTalkInAllSatelites(string callId)
         {
-            CalTalkInAllSatHandler caller = new CalTalkInAllSatHandler(callTalkInAllSatelites);
+            CallTalkInAllSatHandler caller = new CallTalkInAllSatHandler(callTalkInAllSatelites);
             caller.BeginInvoke(callId, null, null);
         }
 
@@ -1443,8 +1442,8 @@ namespace Welsarex.Satelite
         private delegate void CallReleaseInAllSatHandler(string callId);
         private delegate void CallHoldHandler(ISatelite sat, string callId);
         private delegate void CallHoldInAllSatHandler(string callId);
-        private delegate void CalTalkHandler(ISatelite sat, string callId);
-        private delegate void CalTalkInAllSatHandler(string callId);
+        private delegate void CallTalkHandler(ISatelite sat, string callId);
+        private delegate void CallTalkInAllSatHandler(string callId);
         private delegate void CallForwardHandler(ISatelite sat, string callId, string destNumber);
         private delegate void CallForwardInAllSatHandler(string callId, string destNumber);
         private delegate void CallTransferHandler(ISatelite sat, string callId_A, string callId_B);
@@ -1632,7 +1631,7 @@ namespace Welsarex.Satelite
         private delegate void GetLogsHandler(int start, int count, string callType);
         private delegate void GetCallLogControlHandler();
         private delegate int GetCallLogsHandler(int startIndex, int count, string startDate, string endDate, string callType, bool isEnhanced, bool isCTI);
-        private delegate MENU_INFOS GetMenuInfosmHandler();
+        private delegate MENU_INFOS GetMenuInfosHandler();
 
         /// <summary>
         /// Recovers the delegate from the AsyncResult so that EndInvoke can be called. Any
@@ -1642,7 +1641,7 @@ namespace Welsarex.Satelite
         {
             try
             {
-                var caller = (GetMenuInfosmHandler)((AsyncResult)ar).AsyncDelegate;
+                var caller = (GetMenuInfosHandler)((AsyncResult)ar).AsyncDelegate;
                 ISatelite sat = ar.AsyncState as ISatelite;
                 var infos = caller.EndInvoke(ar);
                 if (OnReceivedMenuInfos != null)
