@@ -365,15 +365,15 @@ namespace Welsarex.ExtendedControls
 
                 // When no availability is reported, Background and PresenceDisturbLine keep their
                 // previous values.
-                object contanInfos = contact.GetContactInformation(ContactInformationType.Availability);
-                if (contanInfos == null)
+                object availability = contact.GetContactInformation(ContactInformationType.Availability);
+                if (availability == null)
                     return;
 
                 Utils.Queue(this, () =>
                 {
                     // DoNotDisturb shares Busy's red and is told apart only by PresenceDisturbLine
                     // being 2. TemporarilyAway and Away both map to gold.
-                    switch ((ContactAvailability)contanInfos)
+                    switch ((ContactAvailability)availability)
                     {
                         case ContactAvailability.Free:
                             Background = Brushes.GreenYellow;

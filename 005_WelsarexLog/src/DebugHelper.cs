@@ -128,7 +128,7 @@ namespace Welsarex.Log
         /// The sender must be non-null because its Name is read for the trace line. The stack trace
         /// is passed as xmlData, so it is appended below the exception message.
         /// </summary>
-        private static void Proxy_OnOutputException(ISatelite sender, string stackTrace, Exception ex, EXCEPTION_TYPE exexceptionType)
+        private static void Proxy_OnOutputException(ISatelite sender, string stackTrace, Exception ex, EXCEPTION_TYPE exceptionType)
         {
             Trace.WriteLine("ERROR in " + sender.Name + ": " + ex.Message);
             InfoObject infoObject = new InfoObject(sender, InfoObject.MessageType.Error, InfoObject.Direction.Incomming, ex.Message, stackTrace, false);

@@ -34,12 +34,12 @@ namespace Welsarex.Global
         #region *** Methods ***
         private static String GetIDOverWindows()
         {
-            var VolumeSerial = GetVolumeSerial();
-            if (VolumeSerial.Length == 0)
+            var diskSerial = GetDiskSerial();
+            if (diskSerial.Length == 0)
             {
                 return String.Empty;
             }
-            var Hash = MD5Crypter.ComputeHash(VolumeSerial);
+            var Hash = MD5Crypter.ComputeHash(diskSerial);
             if (Hash.Length < 24)
             {
                 return String.Empty;
@@ -49,7 +49,7 @@ namespace Welsarex.Global
             var hashsub = Hash.Substring(1, 24);
             return hashsub.Substring(1, 4) + "-" + hashsub.Substring(5, 4) + "-" + hashsub.Substring(9, 4)+"-"+hashsub.Substring(13,4);
         }
-        private static String GetVolumeSerial()
+        private static String GetDiskSerial()
         {
             var ret = string.Empty;
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PhysicalMedia"))

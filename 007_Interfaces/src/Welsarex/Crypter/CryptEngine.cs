@@ -56,7 +56,7 @@ namespace Welsarex.Crypter
             byte[] keyArray;
             try
             {
-                byte[] toEncryptArray = Convert.FromBase64String(cipherString);
+                byte[] toDecryptArray = Convert.FromBase64String(cipherString);
 
                 string keyString = prefix + company + KEY;
 
@@ -71,7 +71,7 @@ namespace Welsarex.Crypter
                 tdes.Padding = PaddingMode.PKCS7;
 
                 ICryptoTransform cTransform = tdes.CreateDecryptor();
-                byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+                byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
                 tdes.Clear();
                 return Encoding.UTF8.GetString(resultArray);
             }
@@ -117,11 +117,11 @@ namespace Welsarex.Crypter
             return valueHash.Equals(md5Hash);
         }
 
-        private static string Convert(long dblCount, int intBaseformat)
+        private static string Convert(long value, int numberBase)
         {
             string strAnswer = "";
             int p = 1;
-            while (dblCount / (long)Math.Pow(intBaseformat, p) >= intBaseformat)
+            while (value / (long)Math.Pow(numberBase, p) >= numberBase)
             {
                 p += 1;
             }
@@ -131,14 +131,14 @@ namespace Welsarex.Crypter
                 long x;
                 if (p == 0)
                 {
-                    x = dblCount;
-                    dblCount = 0;
+                    x = value;
+                    value = 0;
                 }
                 else
                 {
-                    long b = (long)Math.Pow(intBaseformat, p);
-                    x = dblCount / b;
-                    dblCount = dblCount - (x * b);
+                    long b = (long)Math.Pow(numberBase, p);
+                    x = value / b;
+                    value = value - (x * b);
                 }
 
                 if (x < 10)

@@ -32,9 +32,9 @@ namespace Welsarex.Settings
         private const string SETTINGS_SUBFOLDER = "Settings";
         private const string SETTINGS_FILENAME = "Settings.xml";
         private const string ROOT_ELEMENT = "settings";
-        private const string PASSWORD_ATTRIBUTE = "iscrypted";
+        private const string CRYPTED_ATTRIBUTE = "iscrypted";
         private const string REGISTRY_VALUE_NAME = "LastProvDate";
-        private const string FILE_NAME = "Provisioning.xml";
+        private const string PROVISIONING_FILENAME = "Provisioning.xml";
 
         #endregion
 
@@ -110,9 +110,9 @@ namespace Welsarex.Settings
                                 XmlElement element = doc.CreateElement(info.Name);
 
                                 // create attribute                                
-                                XmlAttribute subId = doc.CreateAttribute(PASSWORD_ATTRIBUTE);
-                                subId.Value = CryptedAttrActive.ToString();
-                                element.Attributes.Append(subId);
+                                XmlAttribute cryptedAttribute = doc.CreateAttribute(CRYPTED_ATTRIBUTE);
+                                cryptedAttribute.Value = CryptedAttrActive.ToString();
+                                element.Attributes.Append(cryptedAttribute);
 
                                 // add inner text                               
                                 element.InnerText = infoValue.ToString();
@@ -197,11 +197,11 @@ namespace Welsarex.Settings
         {
             try
             {
-                String apppPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FILE_NAME);
+                String provisioningFilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PROVISIONING_FILENAME);
 
-                if (File.Exists(apppPath))
+                if (File.Exists(provisioningFilePath))
                 {
-                    FileInfo fileInfo = new FileInfo(apppPath);
+                    FileInfo fileInfo = new FileInfo(provisioningFilePath);
                     if (fileInfo.LastWriteTime.ToShortDateString() + " " + fileInfo.LastWriteTime.ToLongTimeString() != getRegistryValue(REGISTRY_VALUE_NAME))
                     {
                         setRegistryValue(REGISTRY_VALUE_NAME, fileInfo.LastWriteTime.ToShortDateString() + " " + fileInfo.LastWriteTime.ToLongTimeString());
@@ -210,7 +210,7 @@ namespace Welsarex.Settings
                             ProvisioningFileData = string.Empty;
                             XmlDocument xmlDocument = new XmlDocument();
                             xmlDocument.XmlResolver = null;
-                            String xmlString = File.ReadAllText(apppPath);
+                            String xmlString = File.ReadAllText(provisioningFilePath);
                             xmlDocument.Load(new StringReader(xmlString));
                             recurseXmlDocument(xmlDocument.DocumentElement);
                             ProvisioningFileData = xmlDocument.OuterXml;
@@ -219,7 +219,7 @@ namespace Welsarex.Settings
                         {
                             ProvisioningFileData = string.Empty;
                             if (Interfaces.Properties.PlatformType == Interfaces.PlatformType.AvayaBreeze)
-                                ProvisioningFileData = File.ReadAllText(apppPath);
+                                ProvisioningFileData = File.ReadAllText(provisioningFilePath);
                         }
                     }
                 }
@@ -235,7 +235,7 @@ namespace Welsarex.Settings
             {
                 if (root.Attributes != null && root.Attributes.Count > 0)
                 {
-                    XmlAttribute cryptAtt = root.Attributes[PASSWORD_ATTRIBUTE];
+                    XmlAttribute cryptAtt = root.Attributes[CRYPTED_ATTRIBUTE];
                     if (cryptAtt != null && cryptAtt.Value.ToLower() == "true" && !String.IsNullOrEmpty(root.InnerText))
                         root.InnerText = Decrypt(root.InnerText);
                 }
@@ -323,9 +323,9 @@ namespace Welsarex.Settings
                         Boolean CryptedAttrActive = false;
 
                         // get crypted flag
-                        XmlAttribute attrib = xmlNode.Attributes[PASSWORD_ATTRIBUTE];
+                        XmlAttribute attrib = xmlNode.Attributes[CRYPTED_ATTRIBUTE];
                         if (attrib != null)
-                            CryptedAttrActive = attrib.Value.ToLower() == "true" ? true : false;
+                            CryptedAttrActive = attrib.Value.ToLower() == "true";
 
                         try
                         {
