@@ -176,7 +176,7 @@ namespace Welsarex.ExtendedControls
                 // When Lync resolves to a different sip URI, storing it re-enters the change
                 // callback, which reruns this method with that URI. The return stops this pass, so
                 // the handler is attached only once, on the rerun.
-                if ((_contact.Uri != ContactUri) && _contact.Uri.ToString().StartsWith("sip"))
+                if ((_contact.Uri != ContactUri) && _contact.Uri.StartsWith("sip"))
                 {
                     ContactUri = _contact.Uri;
 
@@ -221,7 +221,7 @@ namespace Welsarex.ExtendedControls
 
                             Utils.Queue(this, () => 
                             { 
-                                if ((contact.Uri != ContactUri) && contact.Uri.ToString().StartsWith("sip"))
+                                if ((contact.Uri != ContactUri) && contact.Uri.StartsWith("sip"))
                                 {
                                     ContactUri = contact.Uri;
 

@@ -58,11 +58,10 @@ namespace Welsarex.Log
             Sender = sender;
             InfoType = infoType;
             InfoDirection = direction;
-            DateTime localDate = now;
             // Ticks is only the display text. SortTime keeps the raw tick count so entries order
             // correctly regardless of the date format.
-            Ticks = localDate.ToShortDateString() + " " + localDate.ToString("HH:mm:ss.fff");
-            SortTime = localDate.Ticks;
+            Ticks = now.ToShortDateString() + " " + now.ToString("HH:mm:ss.fff");
+            SortTime = now.Ticks;
             if (message != null)
                 Label = message.Replace("\n", "").Replace("\r", "");
             // Entries without a sender are shown under "General".
