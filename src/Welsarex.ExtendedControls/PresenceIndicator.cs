@@ -280,12 +280,12 @@ namespace Welsarex.ExtendedControls
             contactSubscription = LyncClient.GetClient(false).ContactManager.CreateSubscription();
             contactSubscription.AddContact(contact);
             // Refreshes at the high rate for the listed types. The photo change arrives through
-            // Contact_ContactInformationChanged.
+            // subscribedContact_ContactInformationChanged.
             contactSubscription.Subscribe(Microsoft.Lync.Model.ContactSubscriptionRefreshRate.High, types);
-            contact.ContactInformationChanged += new EventHandler<Microsoft.Lync.Model.ContactInformationChangedEventArgs>(Contact_ContactInformationChanged);
+            contact.ContactInformationChanged += new EventHandler<Microsoft.Lync.Model.ContactInformationChangedEventArgs>(subscribedContact_ContactInformationChanged);
         }
 
-        void Contact_ContactInformationChanged(object sender, Microsoft.Lync.Model.ContactInformationChangedEventArgs e)
+        void subscribedContact_ContactInformationChanged(object sender, Microsoft.Lync.Model.ContactInformationChangedEventArgs e)
         {
             Contact contact = sender as Contact;
             if (contact == null)
@@ -310,7 +310,7 @@ namespace Welsarex.ExtendedControls
                     }
                 });
 
-                contact.ContactInformationChanged -= new EventHandler<ContactInformationChangedEventArgs>(Contact_ContactInformationChanged);
+                contact.ContactInformationChanged -= new EventHandler<ContactInformationChangedEventArgs>(subscribedContact_ContactInformationChanged);
             }
         }
 
